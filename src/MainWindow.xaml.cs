@@ -512,7 +512,7 @@ namespace EvroVex
                 UpdButton.Content = "Launch";
                 DownloadAppState.Text = "Build ready";
             }
-            UpdButton.IsEnabled = true;
+            UpdButton.IsEnabled = ServerConnecting.Text != "Server updating";
         }
         public void CheckExeFile()
         {
