@@ -53,6 +53,7 @@ namespace EvroVex
         public MainWindow()
         {
             InitializeComponent();
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             this.Hide();
             Preview previewScreen = new Preview();
             previewScreen.Show();
@@ -62,13 +63,14 @@ namespace EvroVex
             LocateVersionXML();
             CheckExeFile();
             CheckAppisStarting();
-            Thread.Sleep(4000);
-            this.Show();
-            previewScreen.Close();
+            Task.Delay(4000).ContinueWith(_ =>
+            {
+                this.Show();
+                previewScreen.Close();
+            }, TaskScheduler.FromCurrentSynchronizationContext());
 
 
             //Extract File
-            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             extractFile = new BackgroundWorker();
             extractFile.DoWork += ExtractFile_DoWork;
@@ -251,7 +253,7 @@ namespace EvroVex
                 await fileStream.WriteAsync(buffer.AsMemory(0, bytesRead));
                 totalBytesRead += bytesRead;
                 readCount += 1;
-                GbCount.Text = Math.Round(totalBytesRead / 1073741824.0, 2) + " Gb / " + Math.Round((double)totalBytes / 1073741824.0, 2) + " Gb";
+                GbCount.Text = Math.Round(totalBytesRead / 1073741824.0, 2) + " Gb / " + Math.Round((totalBytes ?? 0) / 1073741824.0, 2) + " Gb";
                 if (readCount % 100 == 0 && progressChanged(totalBytes, totalBytesRead, CalculatePercent(totalBytes, totalBytesRead)))
                 {
                     throw new OperationCanceledException();
@@ -270,6 +272,7 @@ namespace EvroVex
             GbCount.Text = "";
             Percent.Text = "";
             Updated = false;
+            error_unzip = false;
             ProgressBarExtractFile.Value = 0;
             ProgressBarExtractFile.Maximum = gb4;
             extractFile.RunWorkerAsync();
@@ -279,6 +282,12 @@ namespace EvroVex
         //After extract complete
         private void ExtractFile_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (error_unzip)
+            {
+                DownloadAppState.Text = "Unpacking failed";
+                UpdButton.Content = "Update";
+                return;
+            }
             ProgressBarExtractFile.Value = gb4;
             UpdButton.Content = "Launch";
             DownloadAppState.Text = "Build ready";
@@ -300,7 +309,7 @@ namespace EvroVex
         //Progress
         private void ExtractFile_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            totalPercent = (e.ProgressPercentage * compressedSize + extractedSizeTotal * gb4) / (fileSize * 10);
+            totalPercent = (e.ProgressPercentage * compressedSize + extractedSizeTotal * gb4) / fileSize;
             if (totalPercent > gb4) totalPercent = gb4;
             ProgressBarExtractFile.Value = (int)totalPercent;
         }
@@ -344,7 +353,7 @@ namespace EvroVex
         {
             if (e.TotalBytesToTransfer > 0)
             {
-                var tmp = (e.BytesTransferred * gb4) / (e.TotalBytesToTransfer * 10);
+                var tmp = (e.BytesTransferred * gb4) / e.TotalBytesToTransfer;
                 extractFile.ReportProgress((int)tmp);
             }
         }
@@ -410,11 +419,24 @@ namespace EvroVex
                         return mustStop;
                     };
 
-                    Download(f_link, zipPath, progressChanged);
+                    var download = Download(f_link, zipPath, progressChanged);
 
                     await Task.Delay(1000);
 
                     UpdButton.Content = "Cancel";
+                    try
+                    {
+                        await download;
+                    }
+                    catch (Exception error)
+                    {
+                        if (!mustStop)
+                        {
+                            DownloadAppState.Text = "Download error";
+                            UpdButton.Content = "Update";
+                            MessageBox.Show("Download error: " + error.Message);
+                        }
+                    }
                     break;
 
                 case "Cancel":
