@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
 using System.ComponentModel;
-using System.Threading;
 using System.Threading.Tasks;
 using Ionic.Zip;
 using System.Net.Http;
@@ -83,7 +82,7 @@ namespace EvroVex
         //*Download version.xml from server*
         public async Task DownloadGameVersionFileAsync()
         {
-            if (File.Exists(ServerXMlFile) && File.Exists(ServerXMlFile))
+            if (File.Exists(ServerXMlFile))
             {
                 File.Delete(ServerXMlFile);
             }
@@ -156,8 +155,7 @@ namespace EvroVex
             if(!error_unzip)
             {
                 XmlDocument xmlDoc = new XmlDocument();
-                XmlDeclaration xmldecl;
-                xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null);
+                XmlDeclaration xmldecl = xmlDoc.CreateXmlDeclaration("1.0", "utf-8", null);
                 xmlDoc.AppendChild(xmldecl);
                 XmlElement root = xmlDoc.CreateElement("XMLFILE");
                 xmlDoc.AppendChild(root);
@@ -184,8 +182,7 @@ namespace EvroVex
         //*Reading From Server Xml File*
         public async Task ServerVersionXML()
         {
-            var xmlFile = ServerXMlFile;
-            var textReader = new XmlTextReader(xmlFile);
+            var textReader = new XmlTextReader(ServerXMlFile);
             while (textReader.Read())
             {
                 if (textReader.NodeType == XmlNodeType.Element)
@@ -276,7 +273,6 @@ namespace EvroVex
             ProgressBarExtractFile.Value = 0;
             ProgressBarExtractFile.Maximum = gb4;
             extractFile.RunWorkerAsync();
-            return;
         }
 
         //After extract complete
@@ -319,21 +315,17 @@ namespace EvroVex
         {
             try
             {
-                string zip = zipPath;
                 string extractPath = @".\Game\";
-                FileInfo zipInfo = new FileInfo(zip);
+                FileInfo zipInfo = new FileInfo(zipPath);
                 fileSize = zipInfo.Length;
 
-                using (ZipFile zipToUnpack = ZipFile.Read(zip))
+                using (ZipFile zipToUnpack = ZipFile.Read(zipPath))
                 {
                     extractedSizeTotal = 0;
-                    int totalFiles = zipToUnpack.Count;
-                    var count = 0;
                     zipToUnpack.ExtractProgress += new EventHandler<ExtractProgressEventArgs>(Zip_ExtractProgress);
 
                     foreach (ZipEntry entry in zipToUnpack)
                     {
-                        count++;
                         compressedSize = entry.CompressedSize;
                         entry.Extract(extractPath, ExtractExistingFileAction.OverwriteSilently);
                         extractedSizeTotal += compressedSize;
@@ -344,7 +336,6 @@ namespace EvroVex
             {
                 error_unzip = true;
                 MessageBox.Show(error.ToString());
-                return;
             }
         }
 
@@ -353,8 +344,7 @@ namespace EvroVex
         {
             if (e.TotalBytesToTransfer > 0)
             {
-                var tmp = (e.BytesTransferred * gb4) / e.TotalBytesToTransfer;
-                extractFile.ReportProgress((int)tmp);
+                extractFile.ReportProgress((int)((e.BytesTransferred * gb4) / e.TotalBytesToTransfer));
             }
         }
 
@@ -375,7 +365,6 @@ namespace EvroVex
                     }
                     Cmd($"taskkill /f /im \"{launchername}\" && timeout /t 1 && del \"{launcherpath}\" && ren new.exe \"{launchername}\" && \"{launcherpath}\" && cmd /c");
                 }
-                client.Dispose();
             }
         }
         public static void Cmd(string line)
