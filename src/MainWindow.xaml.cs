@@ -37,15 +37,15 @@ namespace EvroVex
         private string f_link = "";
         private readonly string zipPath = @"Assets/Game.zip";
         private string ExeFileName = "";
-        private bool Updated;
+        private bool Downloading;
         private bool mustStop;
         private DispatcherTimer dispatcherTimer;
         private int idProccessApp;
         private bool AppStarted;
         public DispatcherTimer timer;
         private BackgroundWorker extractFile;
-        private Int64 fileSize, extractedSizeTotal, compressedSize, totalPercent;
-        private int gb4 = Int32.MaxValue;
+        private Int64 fileSize, extractedSizeTotal, compressedSize, totalProgress;
+        private int progressMaximum = Int32.MaxValue;
         public static HttpClient client;
         public FileStream fileStream;
         private bool error_unzip = false;
@@ -268,10 +268,10 @@ namespace EvroVex
             DownloadAppState.Text = "Unpacking...";
             GbCount.Text = "";
             Percent.Text = "";
-            Updated = false;
+            Downloading = false;
             error_unzip = false;
             ProgressBarExtractFile.Value = 0;
-            ProgressBarExtractFile.Maximum = gb4;
+            ProgressBarExtractFile.Maximum = progressMaximum;
             extractFile.RunWorkerAsync();
         }
 
@@ -284,7 +284,7 @@ namespace EvroVex
                 UpdButton.Content = "Update";
                 return;
             }
-            ProgressBarExtractFile.Value = gb4;
+            ProgressBarExtractFile.Value = progressMaximum;
             UpdButton.Content = "Launch";
             DownloadAppState.Text = "Build ready";
             Percent.Text = "";
@@ -305,9 +305,9 @@ namespace EvroVex
         //Progress
         private void ExtractFile_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            totalPercent = (e.ProgressPercentage * compressedSize + extractedSizeTotal * gb4) / fileSize;
-            if (totalPercent > gb4) totalPercent = gb4;
-            ProgressBarExtractFile.Value = (int)totalPercent;
+            totalProgress = (e.ProgressPercentage * compressedSize + extractedSizeTotal * progressMaximum) / fileSize;
+            if (totalProgress > progressMaximum) totalProgress = progressMaximum;
+            ProgressBarExtractFile.Value = (int)totalProgress;
         }
 
         //Extract file logic
@@ -344,7 +344,7 @@ namespace EvroVex
         {
             if (e.TotalBytesToTransfer > 0)
             {
-                extractFile.ReportProgress((int)((e.BytesTransferred * gb4) / e.TotalBytesToTransfer));
+                extractFile.ReportProgress((int)((e.BytesTransferred * progressMaximum) / e.TotalBytesToTransfer));
             }
         }
 
@@ -353,10 +353,10 @@ namespace EvroVex
         {
             using (var client = new HttpClient())
             {
-                Version SetVer = Version.Parse(launcherserver);
-                Version LatestVer = Version.Parse(launchercurver);
+                Version serverVersion = Version.Parse(launcherserver);
+                Version currentVersion = Version.Parse(launchercurver);
 
-                if (SetVer > LatestVer && UpdLaucnherWindow.ShowBox("A new critical version of the launcher is available. Need to update!") == "Yes")
+                if (serverVersion > currentVersion && UpdLaucnherWindow.ShowBox("A new critical version of the launcher is available. Need to update!") == "Yes")
                 {
                     using (var stream = await client.GetStreamAsync(launchersserverlink))
                     using (var file = new FileStream("new.exe", FileMode.CreateNew))
@@ -389,13 +389,13 @@ namespace EvroVex
                     var recBytes = (long)1073741824 * recmemoryGb;
                     if (freeBytes < recBytes)
                     {
-                        NotEnoughSpaceWindow recmemoryGbText = new NotEnoughSpaceWindow(recmemoryGb.ToString());
-                        recmemoryGbText.Show();
+                        NotEnoughSpaceWindow notEnoughSpaceWindow = new NotEnoughSpaceWindow(recmemoryGb.ToString());
+                        notEnoughSpaceWindow.Show();
                         break;
                     }
 
                     DownloadAppState.Text = "Downloading...";
-                    this.Updated = true;
+                    this.Downloading = true;
                     mustStop = false;
                     UpdButton.Content = "Waiting";
                     Func<long?, long, double?, bool> progressChanged = (__, _, progressPercentage) =>
@@ -430,7 +430,7 @@ namespace EvroVex
 
                 case "Cancel":
                     mustStop = true;
-                    this.Updated = false;
+                    this.Downloading = false;
                     DownloadAppState.Text = "Canceled";
                     await Task.Delay(1000);
                     Percent.Text = "";
@@ -461,7 +461,7 @@ namespace EvroVex
                 MessageBox.Show("Please wait until the game is ready.");
                 return;
             }
-            if (this.Updated)
+            if (this.Downloading)
             {
                 mustStop = true;
             }
@@ -512,9 +512,9 @@ namespace EvroVex
         //Check Update
         public async Task CheckUpdate()
         {
-            Version SetVerxml = Version.Parse(_stateServerVersionXML);
-            Version LatestVerxml = Version.Parse(this._stateLocateVersionXML);
-            if (SetVerxml > LatestVerxml)
+            Version serverVersion = Version.Parse(_stateServerVersionXML);
+            Version localVersion = Version.Parse(this._stateLocateVersionXML);
+            if (serverVersion > localVersion)
             {
                 UpdButton.Content = "Update";
             }
